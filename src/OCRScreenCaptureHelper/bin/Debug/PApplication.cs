@@ -55,12 +55,12 @@ namespace OCRScreenCaptureHelper
 			AppDomain.CurrentDomain.AssemblyResolve -= new ResolveEventHandler(Resolve);
 			Produire.TypeModel.PluginManager.LoadBaseLibrary();
 			Produire.TypeModel.PluginManager loader = new Produire.TypeModel.PluginManager();
-			loader.LoadAsStandard(list["utopiat.Host, Version=0.1.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"],"utopiat.Host.dll");
-			loader.LoadAsStandard(list["Produire.Core, Version=0.1.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"],"Produire.Core.dll");
-			loader.LoadAsStandard(list["Produire.Data, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"],"Produire.Data.dll");
-			loader.LoadAsStandard(list["utopiat.Control, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"],"utopiat.Control.dll");
-			loader.LoadAsStandard(list["Produire.WinControl, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"],"Produire.WinControl.dll");
-			loader.LoadAsStandard(list["Produire.PGraphics, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"],"Produire.PGraphics.dll");
+			loader.LoadAsStandard(list["utopiat.Host, Version=0.1.0.0, Culture=neutral, PublicKeyToken=null"],"utopiat.Host.dll");
+			loader.LoadAsStandard(list["Produire.Core, Version=0.1.0.0, Culture=neutral, PublicKeyToken=null"],"Produire.Core.dll");
+			loader.LoadAsStandard(list["Produire.Data, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null"],"Produire.Data.dll");
+			loader.LoadAsStandard(list["utopiat.Control, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null"],"utopiat.Control.dll");
+			loader.LoadAsStandard(list["Produire.WinControl, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null"],"Produire.WinControl.dll");
+			loader.LoadAsStandard(list["Produire.PGraphics, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null"],"Produire.PGraphics.dll");
 			binder = new Produire.RdrCallSite();
 			binder.ImportSelf();
 			binder.SetMessageNotifierName("Produire.ConsoleMessageNotifier, Produire.Core, Version=0.1.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11");
