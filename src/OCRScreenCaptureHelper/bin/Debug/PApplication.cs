@@ -35,8 +35,8 @@ namespace OCRScreenCaptureHelper
 				list[asm.FullName] = asm;
 			}
 		}
-		static Assembly Resolve(object a,ResolveEventArgs b){
-			string name = b.Name;
+		static Assembly Resolve(object sender,ResolveEventArgs args){
+			string name = args.Name;
 			if(!list.ContainsKey(name)){
 				list[name] = null;
 				try{
